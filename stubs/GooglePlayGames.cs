@@ -179,6 +179,9 @@ namespace GooglePlayGames {
             Keep(board, playerId, value);
         }
 
+        // (stand-in) The player's scores stay on the boards, but LoadUsers no longer knows them.
+        public static void ForgetUser(string playerId) { others.Remove(playerId); }
+
         // (stand-in) Readers for tests: a player's best on a board (null when none), an
         // achievement's reported progress and incremented steps (0 when none).
         public static long? BestScore(string board, string playerId) {
