@@ -163,6 +163,9 @@ public class DataControl : MonoBehaviour {
 			data.score2 = score2;
 			data.score3 = score3;
 			data.adIn = adIn;
+			data.zoomLevel = zoomLevel;
+			data.musicVol = musicVol;
+			data.effectVol = effectVol;
 			data.hssended = hssended;
 			data.version = version;
 
