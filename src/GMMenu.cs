@@ -66,7 +66,6 @@ public class GMMenu : MonoBehaviour {
         AudioSource[] m = GameObject.Find("EventSystem").GetComponents<AudioSource>();
         music1 = m[0];
         music2 = m[1];
-        DataControl.control.changeMusic(1);
         acVolume = ApplicationModel.effectVolume;
         clickId = AudioCenter.loadSound("Menu Move.ogg");
         backId = AudioCenter.loadSound("Menu Back.ogg");
