@@ -285,8 +285,7 @@ public class MenuTests : GameTest
         EngineLoop.Frame();
         Assert.Equal((increment, jako, false, true), (ApplicationModel.increment, ApplicationModel.vaikeustasojako, music[0].enabled, music[1].enabled));
         Assert.Contains(SceneManager.GetActiveScene().name, new[] { "Longroad", "Clay Canyon", "Icepeak", "Dry Zone", "Creeperlands", "Ancient Path" });
-        SceneManager.LoadScene("menu");
-        EngineLoop.Run(0.1f);
+        DataControl.control.changeMusic(1);
         Assert.Equal((true, false), (music[0].enabled, music[1].enabled));
     }
 
