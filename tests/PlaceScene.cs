@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 // Boots as the game does (overlay, then the menu with DataControl) and loads a place built as its
 // scene file would hold it; build adds a test's own objects in the same handler. Any scene other
@@ -13,6 +15,7 @@ public class PlaceScene
     public Player player;
     public PlayerWeapon wpn;
     public PlayerShield shd;
+    public Text money => GameObject.Find("GameUI/Money/MoneyText").GetComponent<Text>();
 
     public static PlaceScene Load(string place = "Longroad", Action<PlaceScene> build = null)
     {
@@ -38,6 +41,34 @@ public class PlaceScene
         return go;
     }
 
+    // A projectile (or pooled unit) with its lingering effect; an asset unless asked for in the scene.
+    public static GameObject Proj(string tag = "AIProjectile", bool asset = true)
+    {
+        GameObject g = Solid("proj", typeof(Rigidbody2D));
+        g.tag = tag;
+        Host.Child(g, "fx", typeof(ParticleSystem), typeof(EnemyProjectileLinger));
+        g.AddComponent<EnemyProjectile>();
+        if (asset) Resources.Add("proj", g);
+        return g;
+    }
+
+    // An enemy at EnemySpawn; a special behaviour's effects are hidden children, its units projectiles.
+    public static GameObject Enemy(int health, params Type[] special)
+    {
+        GameObject e = Solid("enemy", new[] { typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Animator), typeof(EnemyAI) }.Concat(special).ToArray());
+        e.tag = "AI";
+        e.transform.position = new Vector3(9f, -2f, 0f);
+        e.GetComponent<EnemyAI>().health = health;
+        foreach (MonoBehaviour b in e.GetComponents<MonoBehaviour>().Where(b => !(b is EnemyAI)))
+            foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            {
+                GameObject fx = f.Name.Contains("effect") ? Host.Child(e, f.Name) : Proj();
+                if (fx.transform.parent != null) fx.SetActive(false);
+                f.SetValue(b, fx);
+            }
+        return e;
+    }
+
     void Build()
     {
         ground = Solid("GroundCollider").AddComponent<SwitchScene>();
@@ -46,6 +77,12 @@ public class PlaceScene
         enemySpawn = new GameObject("EnemySpawn");
         enemySpawn.transform.position = new Vector3(9f, -2f, 0f);
         killCollider = Solid("EnemyKillCollider");
+        foreach (string n in new[] { "HpIndicator", "InvulnerableIndicator" })
+        {
+            GameObject ind = new GameObject(n, typeof(HealthIndicator));
+            Host.Child(ind, "hp", typeof(TextMesh));
+            Resources.Add("Prefabs/" + n, ind);
+        }
 
         GameObject prefab = new GameObject("Monk(player)");
         GameObject m = Host.Child(prefab, "Monk", typeof(Rigidbody2D), typeof(Animator), typeof(BoxCollider2D), typeof(Player));
