@@ -136,4 +136,83 @@ public class EnemyTests : GameTest
         Assert.Equal(boosts ? 0 : 1, GameObject.FindGameObjectsWithTag("AIProjectile").Length);
         Assert.Equal(0, ApplicationModel.coins);
     }
+
+    [Fact]
+    public void NightmareStrikesWhenTouchedAndWinsTheBossScore()
+    {
+        Place(1, typeof(NightmareAI));
+        Physics2D.Collide(e, p.monk);
+        Assert.False(e.GetComponent<BoxCollider2D>().enabled);
+        EngineLoop.Run(1f);
+        Assert.True(e.GetComponent<BoxCollider2D>().enabled);
+        Assert.Equal((9f, 0.2f, 50), (ai.moveSpeed, e.GetComponent<Rigidbody2D>().gravityScale, e.GetComponent<OnDestroyWin>().score));
+    }
+
+    [Fact]
+    public void SandwalkerEnragesAndCallsItsUnits()
+    {
+        Place(1, typeof(SandwalkerBoss));
+        e.transform.position = new Vector3(3.9f, 0f, 0f);
+        EngineLoop.Frame();
+        Assert.True(e.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Null(ai.actions);
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("AIProjectile").Length);
+        Assert.Equal(1.72f, v.x, 0.001f);
+        Assert.Equal(4.3f, v.y, 0.001f);
+        EngineLoop.Run(0.8f);
+        Assert.True(e.GetComponent<SpriteRenderer>().flipX);
+        Assert.Equal(1.6f, ai.moveSpeed, 0.001f);
+    }
+
+    [Fact]
+    public void SkelekingTeleportsAndCallsUnitsWhenItHits()
+    {
+        Place(1, typeof(SkelekingAI));
+        Physics2D.Collide(e, p.monk);
+        Assert.False(e.GetComponent<BoxCollider2D>().enabled);
+        EngineLoop.Run(1f);
+        Assert.True(e.GetComponent<BoxCollider2D>().enabled);
+        Assert.False(e.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal((3f, 30f), (ai.moveSpeed, e.transform.eulerAngles.z));
+        Assert.InRange(e.transform.position.y, 1.3f, 2.4f);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("AIProjectile").Length);
+    }
+
+    [Theory]
+    [InlineData(1, false)]
+    [InlineData(3, true)]
+    public void TeleportAndShootEvery3_6s(int seed, bool boosts)
+    {
+        Place(1, typeof(TeleportAndShoot));
+        UnityEngine.Random.InitState(seed);
+        EngineLoop.Run(4.2f);
+        Assert.Equal(1.5f, e.transform.position.y);
+        Assert.Equal(boosts ? (10f, 30f) : (1.8f, 0f), (ai.moveSpeed, e.transform.eulerAngles.z));
+        Assert.Equal(boosts ? 0 : 1, GameObject.FindGameObjectsWithTag("AIProjectile").Length);
+    }
+
+    [Fact]
+    public void PlantProjectileSpeedsUp()
+    {
+        PlaceScene.Load("Longroad", s => { e = PlaceScene.Proj("AIProjectile", false); e.AddComponent<PlantProjectileAI>(); });
+        Assert.Equal(new Vector3(-0.27f - 1.9f / 60f, 0.28f, -0.1f), e.transform.position);
+        EngineLoop.Run(1f);
+        Assert.Equal(3.3f, e.GetComponent<EnemyProjectile>().moveSpeed, 0.15f);
+    }
+
+    [Fact]
+    public void AProjectileEndsAtTheGroundAndItsEffectLingers()
+    {
+        p = PlaceScene.Load("Longroad", s => e = PlaceScene.Proj("AIProjectile", false));
+        GameObject fx = e.transform.GetChild(0).gameObject;
+        EngineLoop.Run(1f);
+        Assert.Equal(-0.1f, e.transform.position.x, 0.01f);
+        Physics2D.Collide(e, p.ground.gameObject);
+        Assert.False(e.activeSelf);
+        Assert.Null(fx.transform.parent);
+        Assert.False(fx.GetComponent<ParticleSystem>().isPlaying);
+        EngineLoop.Run(5.1f);
+        Assert.Same(e.transform, fx.transform.parent);
+        Assert.True(fx.GetComponent<ParticleSystem>().isPlaying);
+    }
 }
