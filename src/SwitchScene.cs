@@ -29,6 +29,10 @@ public class SwitchScene : MonoBehaviour
 
         travelPanel.SetActive(false);
         score.SetActive(false);
+
+        // shows the overlay, hidden since boot, and redoes the coin pool for this place
+        UINoDestroy.GameUI.gameObject.SetActive(true);
+        GameObject.Find("GameUI/Money/MoneyText").GetComponent<Cash>().redoPool();
     }
     void Start()
     {
