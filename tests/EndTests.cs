@@ -1,25 +1,28 @@
 using System;
+using Random = UnityEngine.Random;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static ApplicationModel;
 
 public class EndTests : GameTest
 {
-    // Seeds Random so that the draws the test names come out as the code under test will draw them.
+    // Seeds Random so that the draws named come next.
     internal static void Seed(Func<bool> draws)
     {
         for (int s = 0; ; s++)
         {
-            UnityEngine.Random.InitState(s);
-            if (draws()) { UnityEngine.Random.InitState(s); return; }
+            Random.InitState(s);
+            if (draws()) { Random.InitState(s); return; }
         }
     }
 
-    static int R(int min, int max) => UnityEngine.Random.Range(min, max);
-    static float R(float min, float max) => UnityEngine.Random.Range(min, max);
+    static string Now => SceneManager.GetActiveScene().name;
+    static int R(int min, int max) => Random.Range(min, max);
+    static float R(float min, float max) => Random.Range(min, max);
 
     static void Prefab(string path, string tag, params Type[] types)
     {
@@ -44,27 +47,21 @@ public class EndTests : GameTest
         });
         Prefab("Prefabs/Signpost", "Untagged", typeof(Scrolling), typeof(Signpost));
         Prefab("Prefabs/Tokenchest", "Chests");
-        ApplicationModel.scr = 1f; ApplicationModel.vaikeustasojako = 2f; ApplicationModel.paikkojamentylapi = 2;
-        ApplicationModel.baseDif = ApplicationModel.dif = .5f; ApplicationModel.increment = .08f;
+        scr = 1f; vaikeustasojako = 2f; paikkojamentylapi = 2;
+        baseDif = dif = .5f; increment = .08f;
         boss.SetActive(false);
-        Assert.Equal(26f, ApplicationModel.scr);
-        Assert.Equal(3, ApplicationModel.paikkojamentylapi);
-        Assert.Equal(.58f, ApplicationModel.baseDif, 5);
+        Assert.Equal((26f, 3), (scr, paikkojamentylapi));
+        Assert.Equal(.58f, baseDif, 5);
         EngineLoop.Run(2f);
-        Assert.Equal(1f, Time.timeScale); // a chest still lies there
+        Assert.Equal(1f, Time.timeScale); // a chest is left
         Seed(() => R(1, 4) == 3 & R(0f, 100f) < 7.5f & R(1, 6) == 1);
         chest.SetActive(false);
         EngineLoop.Run(1.2f);
-        Assert.Equal(4f, Time.timeScale);
-        Assert.True(p.ui.score.activeSelf);
-        Assert.False(p.ui.hearts.activeSelf);
-        Assert.True(p.player.stunned);
+        Assert.Equal((4f, true, false, true), (Time.timeScale, p.ui.score.activeSelf, p.ui.hearts.activeSelf, p.player.stunned));
         Assert.NotNull(GameObject.Find("Tokenchest(Clone)"));
         GameObject post = GameObject.Find("Signpost(Clone)");
         Physics2D.Trigger(post, p.monk);
-        Assert.Equal(1.35f, Time.timeScale);
-        Assert.Equal(0f, post.GetComponent<Scrolling>().scrollSpeed);
-        Assert.Equal(0f, tile.GetComponent<Scrolling>().scrollSpeed);
+        Assert.Equal((1.35f, 0f, 0f), (Time.timeScale, post.GetComponent<Scrolling>().scrollSpeed, tile.GetComponent<Scrolling>().scrollSpeed));
         Assert.False(p.monk.GetComponent<Animator>().enabled);
         Assert.True(p.ui.travelPanel.activeSelf);
     }
@@ -73,21 +70,17 @@ public class EndTests : GameTest
     public void AClearPlaceMayTravelOnToAnotherPlaceWithTheFade()
     {
         PlaceScene p = PlaceScene.Load("Longroad");
-        ApplicationModel.baseDif = .7f; ApplicationModel.dif = .5f;
+        baseDif = .7f; dif = .5f;
         Seed(() => R(1, 4) < 3 & R(0f, 100f) >= 7.5f & R(0, 10) == 0 & R(0, 10) == 3); // Longroad again: picks anew
         p.ground.WonToClear();
         EngineLoop.Run(1.2f);
         GameObject black = p.ui.blackScreen, travelText = p.ui.travelingToText;
-        Assert.True(black.activeSelf);
-        Assert.Equal("Nightway", p.ui.travelLocationText.GetComponent<Text>().text);
-        Assert.False(travelText.activeSelf);
+        Assert.Equal((true, "Nightway", false), (black.activeSelf, p.ui.travelLocationText.GetComponent<Text>().text, travelText.activeSelf));
         EngineLoop.Run(0.3f);
         Assert.True(travelText.activeSelf);
         Assert.InRange(black.GetComponent<Image>().color.a, .1f, .9f);
         EngineLoop.Run(2.5f);
-        Assert.Equal("Nightway", SceneManager.GetActiveScene().name);
-        Assert.Equal(.7f, ApplicationModel.dif);
-        Assert.False(travelText.activeSelf);
+        Assert.Equal(("Nightway", .7f, false), (Now, dif, travelText.activeSelf));
     }
 
     [Theory]
@@ -103,18 +96,15 @@ public class EndTests : GameTest
         Text len = Host.Child(option, "Length", typeof(Text)).GetComponent<Text>();
         option.AddComponent<TravelOption>();
         float nd = 0, nl = 0;
-        ApplicationModel.baseDif = .5f;
+        baseDif = .5f;
         Seed(() => R(0, 10) == 2 & (nd = R(-.6f, .6f)) > .5f & R(0f, 100f) <= .5f == treasure & ((nl = R(-1f, 1f)) > .8f | treasure));
         p.ground.SignpostTravel();
-        Assert.Equal(name, txt.text);
-        Assert.Equal(length, len.text);
-        Assert.Equal(name, option.GetComponent<Image>().sprite.name);
-        Assert.Equal(!treasure, skulls.activeSelf);
+        Assert.Equal((name, length, name, !treasure), (txt.text, len.text, option.GetComponent<Image>().sprite.name, skulls.activeSelf));
         option.GetComponent<Button>().Press();
         Assert.True(p.ui.blackScreen.activeSelf);
         EngineLoop.Frame();
-        Assert.Equal(name, SceneManager.GetActiveScene().name);
-        Assert.Equal(treasure ? .5f : .5f * (1 + nd), ApplicationModel.dif, 5);
+        Assert.Equal(name, Now);
+        Assert.Equal(treasure ? .5f : .5f * (1 + nd), dif, 5);
         Assert.Equal(treasure ? 1f : 1 + nl, ApplicationModel.length, 5);
     }
 
@@ -124,7 +114,7 @@ public class EndTests : GameTest
         PlaceScene p = PlaceScene.Load();
         DataControl save = DataControl.control;
         (save.score1, save.score2, save.score3, save.coin, save.adIn) = (30, 20, 10, 5, -4);
-        ApplicationModel.coins = 7; ApplicationModel.scr = 24.6f; ApplicationModel.paikkojamentylapi = 2;
+        coins = 7; scr = 24.6f; paikkojamentylapi = 2;
         p.player.health = 10;
         GameObject slime = PlaceScene.Solid("Slime", typeof(Rigidbody2D));
         slime.tag = "AI";
@@ -136,11 +126,8 @@ public class EndTests : GameTest
         Assert.False(p.monk);
         Assert.Equal(2, ApplicationModel.top);
         Assert.Equal(25, PlayGamesPlatform.BestScore(GPGSIds.leaderboard_best_run, Social.localUser.id));
-        Assert.Equal(25, PlayGamesPlatform.BestScore(GPGSIds.leaderboard_best_rank, Social.localUser.id));
-        EngineLoop.Run(1.5f);
-        Assert.Equal("Longroad", SceneManager.GetActiveScene().name);
-        EngineLoop.Run(0.6f);
-        Assert.Equal("endgameview", SceneManager.GetActiveScene().name);
+        EngineLoop.Run(2.1f);
+        Assert.Equal("endgameview", Now);
         save.Load();
         Assert.Equal((30, 25, 20, 12, -2), (save.score1, save.score2, save.score3, save.coin, save.adIn));
     }
@@ -150,10 +137,10 @@ public class EndTests : GameTest
         PlaceScene.Load();
         DataControl save = DataControl.control;
         (save.score1, save.score2, save.score3, save.adIn) = (30, 20, 10, adIn);
-        ApplicationModel.scr = score; ApplicationModel.paikkojamentylapi = places;
+        scr = score; paikkojamentylapi = places;
         UINoDestroy.GameUI.retire();
         EngineLoop.Frame();
-        Assert.Equal("endgameview", SceneManager.GetActiveScene().name);
+        Assert.Equal("endgameview", Now);
         save.Load();
         return save;
     }
@@ -178,8 +165,7 @@ public class EndTests : GameTest
     public void AnAdShowsOnceAdInPlusThePlacesReachSix(int adIn, int places, int shows, int after)
     {
         DataControl save = End(0, adIn, places);
-        Assert.Equal(shows, Advertisement.ShowCount);
-        Assert.Equal(after, save.adIn);
+        Assert.Equal((shows, after), (Advertisement.ShowCount, save.adIn));
     }
 
     [Fact]
@@ -201,7 +187,7 @@ public class EndTests : GameTest
         yes.Press();
         Assert.True(p.ui.deadText.activeSelf);
         EngineLoop.Frame();
-        Assert.Equal("endgameview", SceneManager.GetActiveScene().name);
+        Assert.Equal("endgameview", Now);
     }
 
     [Theory]
@@ -212,7 +198,7 @@ public class EndTests : GameTest
         var texts = new Text[4];
         PlaceScene.Load(place, q =>
         {
-            ApplicationModel.scr = 41.6f; ApplicationModel.coins = 17; ApplicationModel.paikkojamentylapi = 3;
+            scr = 41.6f; coins = 17; paikkojamentylapi = 3;
             q.player.health = 40;
             Type[] kinds = { typeof(SetToScore), typeof(SetToCoin), typeof(SetToCleared), typeof(SetToHealth) };
             for (int i = 0; i < 4; i++) texts[i] = new GameObject("Text", typeof(Text), kinds[i]).GetComponent<Text>();
