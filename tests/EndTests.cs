@@ -72,8 +72,11 @@ public class EndTests : GameTest
         PlaceScene p = PlaceScene.Load("Longroad");
         baseDif = .7f; dif = .5f;
         Seed(() => R(1, 4) < 3 & R(0f, 100f) >= 7.5f & R(0, 10) == 0 & R(0, 10) == 3); // Longroad again: picks anew
-        p.ground.WonToClear();
-        EngineLoop.Run(1.2f);
+        GameObject ai = PlaceScene.Solid("Slime"), shot = PlaceScene.Solid("Shot");
+        (ai.tag, shot.tag) = ("AI", "AIProjectile");
+        p.ground.WonToTravel(.1f);
+        EngineLoop.Run(.2f);
+        Assert.False(ai || shot);
         GameObject black = p.ui.blackScreen, travelText = p.ui.travelingToText;
         Assert.Equal((true, "Nightway", false), (black.activeSelf, p.ui.travelLocationText.GetComponent<Text>().text, travelText.activeSelf));
         EngineLoop.Run(0.3f);

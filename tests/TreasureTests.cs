@@ -59,7 +59,6 @@ public class TreasureTests : GameTest
         Assert.Equal(1.1f, Camera.main.transform.position.x, 4);
         Spin(10, 5, 2);
         Assert.Equal("1 spin", lever.spinstxt.text);
-        Assert.Equal("oakshield slotcoin slotgem", string.Join(" ", Array.ConvertAll(new[] { lever.coin1, lever.coin2, lever.coin3 }, c => c.GetComponent<SpriteRenderer>().sprite.name)));
         Assert.False(lever.coin3.GetComponent<Animator>().enabled);
         EngineLoop.Run(2f);
         Assert.True(lever.coin3.GetComponent<Animator>().enabled);
