@@ -32,24 +32,19 @@ namespace UnityEngine.UI {
         }
     }
 
-    public class Slider : Selectable {
+    // (stand-in) what Slider and Scrollbar share: a value, and setting a different one raises
+    // onValueChanged with it.
+    public abstract class ValueSelectable : Selectable {
         [SerializeField] private float m_Value;
         private readonly UnityEvent<float> changed = new UnityEvent<float>();
         public UnityEvent<float> onValueChanged { get { return changed; } }
-        // Setting a different value raises onValueChanged with it.
         public float value {
             get { return m_Value; }
             set { if (m_Value == value) return; m_Value = value; changed.Invoke(value); }
         }
     }
 
-    public class Scrollbar : Selectable {
-        [SerializeField] private float m_Value;
-        private readonly UnityEvent<float> changed = new UnityEvent<float>();
-        public UnityEvent<float> onValueChanged { get { return changed; } }
-        public float value {
-            get { return m_Value; }
-            set { if (m_Value == value) return; m_Value = value; changed.Invoke(value); }
-        }
-    }
+    public class Slider : ValueSelectable { }
+
+    public class Scrollbar : ValueSelectable { }
 }
