@@ -56,7 +56,7 @@ public static class Host
         GameObject gain = new GameObject("CoinGainText", typeof(TextMesh), typeof(Renderer));
         Child(gain, "Shadow", typeof(Renderer));
         gain.AddComponent<CoinGainTextIni>();
-        Resources.Add("Prefabs/CoinGainText", gain);
+        Resources.Add("Prefabs/CoinGainText", gain); // a prefab: an asset, not a scene object
         moneyText.AddComponent<Cash>().gaintext = gain;
         return ui;
     }
