@@ -11,7 +11,7 @@ using UnityEngine.SocialPlatforms;
 namespace GooglePlayGames.BasicApi {
     public enum LeaderboardStart { TopScores, PlayerCentered }
     public enum LeaderboardCollection { Public, Social }
-    public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+    public enum LeaderboardTimeSpan { AllTime }
 
     public class PlayGamesClientConfiguration {
         private PlayGamesClientConfiguration() { }

@@ -3,7 +3,7 @@
 // src/Com/.../Stats.cs) compile. Nothing calls them.
 namespace GooglePlayGames.BasicApi {
     public class PlatformConfiguration { }
-    public enum CommonStatusCodes { Success, Error }
+    public enum CommonStatusCodes { }
     public class PlayerStats { }
 }
 

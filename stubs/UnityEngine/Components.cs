@@ -24,7 +24,6 @@ namespace UnityEngine {
                 }
                 return m_Material;
             }
-            set { m_Material = value; own = true; }
         }
     }
 
@@ -54,7 +53,6 @@ namespace UnityEngine {
         public bool isPlaying => EngineLoop.clock < until - EngineLoop.Eps;
         public bool Play(string animation) { until = EngineLoop.clock + clipLength; return true; }
         public void Stop(string name) => until = double.MinValue;
-        public void Stop() => until = double.MinValue;
     }
 
     public class ParticleSystem : Component {
@@ -69,7 +67,7 @@ namespace UnityEngine {
         public struct MainModule {
             private readonly ParticleSystem system;
             internal MainModule(ParticleSystem system) => this.system = system;
-            public float duration { get { return system.m_Duration; } set { system.m_Duration = value; } }
+            public float duration => system.m_Duration;
         }
     }
 
@@ -98,7 +96,7 @@ namespace UnityEngine {
         // The enabled camera on an active object tagged MainCamera.
         public static Camera main {
             get {
-                return EngineLoop.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
+                return GameObject.FindGameObjectsWithTag("MainCamera")
                     .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
             }
         }

@@ -109,14 +109,14 @@ namespace UnityEngine {
         }
 
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         // Calls a script's method of that name, public or private, with value when it takes one.
         internal static bool Call(MonoBehaviour b, string name, object value = null) {
             Type type = b.GetType();
             if (!methods.TryGetValue((type, name), out MethodInfo m)) {
-                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    foreach (MethodInfo candidate in t.GetMethods(all))
+                    foreach (MethodInfo candidate in t.GetMethods(Declared))
                         if (candidate.Name == name && !candidate.IsGenericMethod && candidate.GetParameters().Length <= 1) { m = candidate; break; }
                 methods[(type, name)] = m;
             }
@@ -171,12 +171,7 @@ namespace UnityEngine {
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
-            if (source is null) {
-                Object copy = original.Copy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = Build(source, map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -242,9 +237,8 @@ namespace UnityEngine {
         private static List<FieldInfo> Fields(Type type) {
             if (fields.TryGetValue(type, out List<FieldInfo> list)) return list;
             list = new List<FieldInfo>();
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(all))
+                foreach (FieldInfo f in t.GetFields(Declared))
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly
                         && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serialised(f.FieldType)) list.Add(f);
             fields[type] = list;
@@ -252,11 +246,14 @@ namespace UnityEngine {
         }
 
         private static bool Serialised(Type t) {
-            if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (Leaf(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serialised(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialised(t.GetGenericArguments()[0]);
             return PlainSerializable(t);
         }
+
+        // Values, strings and Unity objects: kept as they are, never filled or walked into.
+        private static bool Leaf(Type t) => t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t);
 
         private static bool PlainSerializable(Type t) {
             return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false)
@@ -270,7 +267,7 @@ namespace UnityEngine {
             if (depth > 10) return;
             foreach (FieldInfo f in Fields(o.GetType())) {
                 Type t = f.FieldType;
-                if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) continue;
+                if (Leaf(t)) continue;
                 object v = f.GetValue(o);
                 if (v == null) {
                     v = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);

@@ -53,14 +53,14 @@ namespace UnityEngine {
         public static int height => 1080;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch {
         public Vector2 position;
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Q = 113, X = 120 }
+    public enum KeyCode { Q = 113, X = 120 }
 
     // What the host taps or presses between frames is there during the next frame only.
     public static class Input {

@@ -22,8 +22,6 @@ namespace UnityEngine {
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        internal Object Copy() => (Object)MemberwiseClone();
-
         public static Object Instantiate(Object original) => EngineLoop.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
             return EngineLoop.Clone(original, position, rotation);

@@ -9,7 +9,7 @@ namespace UnityEngine.SceneManagement {
         public string name => sceneName ?? "";
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager {
         private static Scene active;
