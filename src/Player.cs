@@ -1,8 +1,8 @@
 /*
  * The player's monk (tagged User, beside "weapon" and "shield" in the player prefab). While not
  * stunned a tap on the right half swings the weapon, on the lower quarter of the left jumps and
- * elsewhere raises the shield. Enemies and their projectiles cost health and are told of the hit;
- * at 0 the run ends.
+ * elsewhere raises the shield. Enemies and their projectiles cost health, enemies are told of the
+ * hit; at 0 the run ends.
  */
 using UnityEngine;
 
@@ -60,19 +60,19 @@ public class Player : MonoBehaviour
         if (other.gameObject.tag == "AIProjectile")
         {
             EnemyProjectile proj = other.gameObject.GetComponent<EnemyProjectile>();
-            Hit(proj.damage, proj.transform.GetChild(0).gameObject); // its lingering effect
+            Hit(proj.damage);
             proj.DestroyProj();
         }
         else if (other.gameObject.tag == "AI")
         {
-            Hit(10, other.gameObject);
+            other.gameObject.SendMessage("DidDMG");
+            Hit(10);
         }
     }
 
-    void Hit(int damage, GameObject attacker)
+    void Hit(int damage)
     {
         health -= damage;
-        attacker.SendMessage("DidDMG");
         if (health <= 0 && !dead)
         {
             dead = true;

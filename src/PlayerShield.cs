@@ -35,4 +35,9 @@ public class PlayerShield : MonoBehaviour
             ai.PushBack(ai.hitPush);
         }
     }
+
+    void OnTriggerStay2D(Collider2D other)
+    {
+        OnTriggerEnter2D(other);
+    }
 }

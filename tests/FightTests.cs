@@ -60,7 +60,7 @@ public class FightTests : GameTest
         Assert.True(shot.activeSelf);
         Assert.Equal(new Vector2(0f, 0f), V(e));
         Tap(500, 600);
-        Physics2D.Trigger(p.shield, shot);
+        Physics2D.Stay(p.shield, shot); // already inside when the shield goes up
         Physics2D.Trigger(p.shield, e);
         Assert.False(shot.activeSelf);
         Assert.Equal(new Vector2(4.6f, 4.6f), V(e));
@@ -70,7 +70,9 @@ public class FightTests : GameTest
     public void HitsCostHealthAndDeathEndsTheRun()
     {
         Place(0);
-        p.player.health = 15;
+        p.player.health = 25;
+        Physics2D.Collide(p.monk, shot);
+        shot.SetActive(true); // fired again from the pool while its trail lingers detached
         Physics2D.Collide(p.monk, shot);
         Assert.Equal(5, p.player.health);
         Assert.False(shot.activeSelf);
