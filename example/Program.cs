@@ -61,16 +61,15 @@ public static class Host
         return ui;
     }
 
-    // The menu scene: the save with its music, the EventSystem's sounds and GMMenu's objects.
+    // The menu scene: the save with its music (the EventSystem that GMMenu's slider sets) and GMMenu's objects.
     public static GMMenu BuildMenu()
     {
         GameObject data = new GameObject("DataControl");
-        GameObject music = Child(data, "backgroundMusic", typeof(AudioSource), typeof(AudioSource));
+        GameObject music = Child(data, "EventSystem", typeof(AudioSource), typeof(AudioSource)); // menu music, combat music
         data.AddComponent<DataControl>().backgroundMusic = music;
-        new GameObject("EventSystem", typeof(AudioSource), typeof(AudioSource));
         GMMenu menu = new GameObject("GM").AddComponent<GMMenu>();
         menu.pl = new GameObject("Player", typeof(Animator));
-        menu.pl.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = DataControl.control ? DataControl.control.skin : "monk_2" };
+        menu.pl.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "monk_2" };
         menu.skinName = new GameObject("SkinName", typeof(Text));
         menu.openBoxButton = new GameObject("OpenBoxes", typeof(Button));
         menu.openBoxButton.SetActive(false);

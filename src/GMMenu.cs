@@ -43,6 +43,8 @@ public class GMMenu : MonoBehaviour {
     // Use this for initialization
     void Start() {
         Time.timeScale = 1f;
+        UINoDestroy.GameUI.gameObject.SetActive(false);
+        DataControl.control.changeMusic(1);
         anim = pl.GetComponent<Animator>();
         skinNametxt = skinName.GetComponent<Text>();
         ApplicationModel.baseDif = .5f;

@@ -222,7 +222,7 @@ public class MenuTests : GameTest
     [Fact]
     public void DiamondRankShowsScoresAndGivesTheDiamondPetOnce()
     {
-        GMMenu g = Load(true, d => (d.score1, d.score2, d.score3) = (700, 650, 620));
+        GMMenu g = Load(d => (d.score1, d.score2, d.score3) = (700, 650, 620));
         Assert.Equal((true, ".Diamond pet.", 100.0), (g.unlockedDiamond.activeSelf, Saved().pets, PlayGamesPlatform.AchievementProgress("ACHIEVEMENT_ID_DIAMOND")));
         Press("OK");
         Assert.False(g.unlockedDiamond.activeSelf);
@@ -248,7 +248,7 @@ public class MenuTests : GameTest
     [InlineData(1000, "diamond", "Diamond")]
     public void RanksFollowTheAverageScore(int score, string icon, string name)
     {
-        GMMenu g = Load(true, d => (d.score1, d.score2, d.score3) = (score, score, score));
+        GMMenu g = Load(d => (d.score1, d.score2, d.score3) = (score, score, score));
         Press("Ranking");
         EngineLoop.Frame();
         RankingScript r = g.ranking.GetComponent<RankingScript>();
@@ -259,11 +259,11 @@ public class MenuTests : GameTest
     [Fact]
     public void SettingsShowTheSaveAndKeepTheVolumes()
     {
-        GMMenu g = Load(true);
+        GMMenu g = Load();
         Press("Settings");
         Assert.Equal((1f, 1f, PlayGamesPlatform.LocalPlayerName, false, true), (g.musicSlider.value, g.effectSlider.value, g.signedInStatus.text, g.signInBtn.activeSelf, g.signOutBtn.activeSelf));
         g.musicSlider.value = 1.6f;
-        Assert.All(GameObject.Find("EventSystem").GetComponents<AudioSource>(), a => Assert.Equal(.8f, a.volume));
+        Assert.All(DataControl.control.backgroundMusic.GetComponents<AudioSource>(), a => Assert.Equal(.8f, a.volume));
         g.effectSlider.value = .3f;
         Press("Back");
         Assert.Equal((.8f, .3f, .3f, true, false), (Saved().musicVol, Saved().effectVol, ApplicationModel.effectVolume, g.toHide.activeSelf, g.settingsScreen.activeSelf));
@@ -285,7 +285,8 @@ public class MenuTests : GameTest
         EngineLoop.Frame();
         Assert.Equal((increment, jako, false, true), (ApplicationModel.increment, ApplicationModel.vaikeustasojako, music[0].enabled, music[1].enabled));
         Assert.Contains(SceneManager.GetActiveScene().name, new[] { "Longroad", "Clay Canyon", "Icepeak", "Dry Zone", "Creeperlands", "Ancient Path" });
-        DataControl.control.changeMusic(1);
+        SceneManager.LoadScene("menu"); // the run ends
+        EngineLoop.Run(0.1f);
         Assert.Equal((true, false), (music[0].enabled, music[1].enabled));
     }
 

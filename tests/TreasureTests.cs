@@ -131,6 +131,6 @@ public class TreasureTests : GameTest
         Assert.Equal(0f, ApplicationModel.scr);
         panel.GetComponent<Button>().Press();
         EngineLoop.Run(0.6f);
-        Assert.Equal("menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(("menu", false), (SceneManager.GetActiveScene().name, p.ui.gameObject.activeSelf));
     }
 }
