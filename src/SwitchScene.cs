@@ -23,6 +23,8 @@ public class SwitchScene : MonoBehaviour
         // disables stuff
         hearts.SetActive(true);
         blackScreen.SetActive(false);
+        deadText.SetActive(false);
+        Time.timeScale = 1f;
         TravelingToText.SetActive(false); 
         TravelLocationText.SetActive(false);
 
@@ -30,7 +32,7 @@ public class SwitchScene : MonoBehaviour
         travelPanel.SetActive(false);
         score.SetActive(false);
 
-        // shows the overlay, hidden since boot, and redoes the coin pool for this place
+        // shows the overlay, hidden in the menu, and redoes the coin pool for this place
         UINoDestroy.GameUI.gameObject.SetActive(true);
         GameObject.Find("GameUI/Money/MoneyText").GetComponent<Cash>().redoPool();
     }

@@ -51,6 +51,7 @@ public class TravelOption : MonoBehaviour {
                 else if (nextDifficulty > 0.4f) { UIDif.gameObject.GetComponent<Image>().sprite = (Sprite)Resources.Load("rip/rip4", typeof(Sprite)); }
                 else if (nextDifficulty > 0.3f) { UIDif.gameObject.GetComponent<Image>().sprite = (Sprite)Resources.Load("rip/rip3", typeof(Sprite)); }
                 else if (nextDifficulty > 0.2f) { UIDif.gameObject.GetComponent<Image>().sprite = (Sprite)Resources.Load("rip/rip2", typeof(Sprite)); }
+                else { UIDif.gameObject.GetComponent<Image>().sprite = (Sprite)Resources.Load("rip/rip1", typeof(Sprite)); }
             }
             else
             {

@@ -83,7 +83,7 @@ public class EndTests : GameTest
         Assert.True(travelText.activeSelf);
         Assert.InRange(black.GetComponent<Image>().color.a, .1f, .9f);
         EngineLoop.Run(2.5f);
-        Assert.Equal(("Nightway", .7f, false), (Now, dif, travelText.activeSelf));
+        Assert.Equal(("Nightway", .7f, false, 1f), (Now, dif, travelText.activeSelf, Time.timeScale));
     }
 
     [Theory]
@@ -109,6 +109,9 @@ public class EndTests : GameTest
         Assert.Equal(name, Now);
         Assert.Equal(treasure ? .5f : .5f * (1 + nd), dif, 5);
         Assert.Equal(treasure ? 1f : 1 + nl, ApplicationModel.length, 5);
+        Seed(() => R(0, 10) < 10 & (nd = R(-.6f, .6f)) > 0 & nd <= .2f & R(0f, 100f) > .5f); // the option, kept with the overlay, again
+        p.ground.SignpostTravel();
+        Assert.Equal("rip1", skulls.GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -133,6 +136,9 @@ public class EndTests : GameTest
         Assert.Equal("endgameview", Now);
         save.Load();
         Assert.Equal((30, 25, 20, 12, -2), (save.score1, save.score2, save.score3, save.coin, save.adIn));
+        SceneManager.LoadScene("Longroad"); // the next run
+        EngineLoop.Frame();
+        Assert.False(p.ui.deadText.activeSelf);
     }
 
     static DataControl End(int score, int adIn, int places)
