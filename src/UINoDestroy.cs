@@ -61,6 +61,7 @@ public class UINoDestroy : MonoBehaviour
         else if (GameUI != this)
         {
             Destroy(gameObject);
+            return;
         }
         travelingToTextStart = travelingToText.GetComponent<RectTransform>().anchoredPosition3D;
         travelLocationTextStart = travelLocationText.GetComponent<RectTransform>().anchoredPosition3D;

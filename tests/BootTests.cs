@@ -22,11 +22,13 @@ public class BootTests : GameTest
         Assert.Equal(!offline, Social.localUser.authenticated);
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
 
-        SceneManager.LoadScene(Host.FirstScene); // a later copy destroys itself
+        first.gameObject.SetActive(true); // shown, as in a place
+        SceneManager.LoadScene(Host.FirstScene); // a later copy destroys itself and nothing more
         EngineLoop.Run(0.1f);
         Assert.Same(first, UINoDestroy.GameUI);
         Assert.False(built);
         Assert.True(first);
-        Assert.Equal("menu", SceneManager.GetActiveScene().name);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.Equal(Host.FirstScene, SceneManager.GetActiveScene().name);
     }
 }
