@@ -48,6 +48,7 @@ public class TeleportAndShoot : MonoBehaviour
             }
             sprren.color = startColor;
             color = startColor;
+            tpeffect.SetActive(false);
 
             if (Random.Range(0, 4) == 1)
             {
@@ -58,6 +59,8 @@ public class TeleportAndShoot : MonoBehaviour
             }
             else
             {
+                boosting = false;
+                transform.rotation = Quaternion.Euler(0, 0, 0);
                 transform.position = new Vector3(transform.position.x + 2, 1.5f, transform.position.z);
                 enemyAI.moveSpeed = 1.8f;
                 proj.transform.position = transform.position;

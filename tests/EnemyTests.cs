@@ -189,6 +189,13 @@ public class EnemyTests : GameTest
         Assert.Equal(1.5f, e.transform.position.y);
         Assert.Equal(boosts ? (10f, 30f) : (1.8f, 0f), (ai.moveSpeed, e.transform.eulerAngles.z));
         Assert.Equal(boosts ? 0 : 1, GameObject.FindGameObjectsWithTag("AIProjectile").Length);
+        Assert.False(e.transform.GetChild(0).gameObject.activeSelf);
+        if (!boosts) return;
+        EngineLoop.Run(4.2f); // a normal attack ends the boost
+        Assert.Equal(0f, e.transform.eulerAngles.z);
+        e.SetActive(false);
+        e.SetActive(true);
+        Assert.Equal(1.8f, ai.moveSpeed);
     }
 
     [Fact]
