@@ -38,6 +38,7 @@ public class TravelOption : MonoBehaviour {
         UILenght.gameObject.GetComponent<Text>().text = string.Empty;
         UIDif.gameObject.SetActive(false);
         UILenght.gameObject.SetActive(false);
+        gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
 
         float treasureChance = baseDifficulty * 1f;
         if (Random.Range(0f, 100f) > treasureChance)
