@@ -62,7 +62,7 @@ public class Cash : MonoBehaviour {
 	
 	public GameObject GetPooledObject() {
 		for (int i = 0; i < pool.Count; i ++) {
-			if (!pool[i].activeInHierarchy && pool[i] != null) {
+			if (pool[i] != null && !pool[i].activeInHierarchy) {
 				return pool[i];
 			}
 		}

@@ -199,9 +199,9 @@ public class EnemyAI : MonoBehaviour
     {
         for (int i = 0; i < lista.Count; i++)
         {
-            if (!lista[i].activeInHierarchy)
+            if (lista[i] != null)
             {
-                if (lista[i] != null)
+                if (!lista[i].activeInHierarchy)
                 {
                     return lista[i];
                 }

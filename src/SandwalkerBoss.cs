@@ -75,9 +75,9 @@ public class SandwalkerBoss : MonoBehaviour
     {
         for (int i = 0; i < pool.Count; i++)
         {
-            if (!pool[i].activeInHierarchy)
+            if(pool[i] != null)
             {
-                if(pool[i] != null)
+                if (!pool[i].activeInHierarchy)
                 {
                     return pool[i];
                 }              

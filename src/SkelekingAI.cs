@@ -82,9 +82,9 @@ public class SkelekingAI : MonoBehaviour
     {
         for (int i = 0; i < pool.Count; i++)
         {
-            if (!pool[i].activeInHierarchy)
+            if (pool[i] != null)
             {
-                if (pool[i] != null)
+                if (!pool[i].activeInHierarchy)
                 {
                     return pool[i];
                 }
