@@ -89,8 +89,12 @@ public class DataControl : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new PlayerDataBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/save.dat", FileMode.Open, FileAccess.Read);
-			PlayerData data = (PlayerData)bf.Deserialize(file);
-			file.Close();
+			PlayerData data;
+			try {
+				data = (PlayerData)bf.Deserialize(file);
+			} finally {
+				file.Close();
+			}
 			if(data == null){
  				Debug.Log("shiii");
  			}

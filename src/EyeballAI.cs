@@ -25,6 +25,7 @@ public class EyeballAI : MonoBehaviour
         proj.transform.position = transform.position;
         proj.SetActive(true);
 
+        proj.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         proj.GetComponent<Rigidbody2D>().AddForce(new Vector2(280, 150));
     }
 }
