@@ -1,8 +1,7 @@
 /// <summary>
 /// Holds the achievement and leaderboard ID constants that are passed to the Social and Play Games
-/// calls. UINoDestroy posts to leaderboard_best_rank and leaderboard_best_run, while GetLBData
-/// loads those boards through the same values written as literals. Changing either of these two
-/// constants therefore means changing the matching literal in GetLBData too.
+/// calls. UINoDestroy posts to leaderboard_best_rank and leaderboard_best_run, and GetLBData loads
+/// those boards.
 /// </summary>
 public static class GPGSIds
 {

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
-using System;
 using UnityEngine.SceneManagement;
 
 public class UINoDestroy : MonoBehaviour
@@ -41,12 +40,6 @@ public class UINoDestroy : MonoBehaviour
     private Vector3 travelLocationTextStart;
     public GameObject pauseButton;
     public GameObject pausedScreen;
-
-    private static Action<bool> pr;
-    private static Action<bool> ps;
-    private static Action<bool> pt;
-    private static Action<bool> pu;
-    private static Action<bool> pv;
 
     private void Awake()
     {
@@ -146,25 +139,22 @@ public class UINoDestroy : MonoBehaviour
     /// </summary>
     public void GetLBData(Text title, LeaderboardRankParsing parser, int type, Scrollbar region, GameObject closeBtn)
     {
-        parser.GetComponent<LeaderboardRankParsing>().clearTheBoard();
+        parser.clearTheBoard();
         closeBtn.SetActive(false);
         parser.topthings.SetActive(false);
         postTopRating();
-        LeaderboardCollection region1 = LeaderboardCollection.Public;
+        LeaderboardCollection collection = LeaderboardCollection.Public;
 
         if (region.value == 1)
         {
-            region1 = LeaderboardCollection.Social;
+            collection = LeaderboardCollection.Social;
         }
 
-        // This literal has the same value as GPGSIds.leaderboard_best_rank, and the run literal
-        // matches leaderboard_best_run, so these reads use the boards that postTopRating and
-        // postRun write to.
-        string id = "LEADERBOARD_BEST_RANK_ID";
+        string id = GPGSIds.leaderboard_best_rank;
 
         if (type == 1)
         {
-            id = "LEADERBOARD_BEST_RUN_ID";
+            id = GPGSIds.leaderboard_best_run;
             title.text = "Best Run";
         }
         else
@@ -176,22 +166,22 @@ public class UINoDestroy : MonoBehaviour
         // the player ranks below fifth: rank 12 gives "12.", the score and "You". At rank 3 the
         // player is already in the top five, so three empty strings are passed, which clear the
         // line.
-        PlayGamesPlatform.Instance.LoadScores(id, LeaderboardStart.PlayerCentered, 1, region1, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) =>
+        PlayGamesPlatform.Instance.LoadScores(id, LeaderboardStart.PlayerCentered, 1, collection, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) =>
         {
-            string[] clone2Rank = new string[] { string.Empty, string.Empty, string.Empty };
+            string[] rankTexts = new string[] { string.Empty, string.Empty, string.Empty };
 
             if (data.Valid && data != null && data.PlayerScore.rank > 5)
             {
-                clone2Rank[0] = data.PlayerScore.rank + ".";
-                clone2Rank[1] = data.PlayerScore.formattedValue;
-                clone2Rank[2] = "You";
+                rankTexts[0] = data.PlayerScore.rank + ".";
+                rankTexts[1] = data.PlayerScore.formattedValue;
+                rankTexts[2] = "You";
             }
-            parser.yourDataParse(clone2Rank);
+            parser.yourDataParse(rankTexts);
         });
 
         // This request runs separately from the one above, and the two callbacks may arrive in
         // either order.
-        PlayGamesPlatform.Instance.LoadScores(id, LeaderboardStart.TopScores, 5, region1, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) =>
+        PlayGamesPlatform.Instance.LoadScores(id, LeaderboardStart.TopScores, 5, collection, LeaderboardTimeSpan.AllTime, (LeaderboardScoreData data) =>
         {
             int mones = 0;
             if (data.Valid)
@@ -211,21 +201,21 @@ public class UINoDestroy : MonoBehaviour
                         // 15. For example, the leader fills [0] with "1.", [1] with its formatted
                         // score and [2] with its name. Slots that stay null are blanked by
                         // dataParse.
-                        string[] clone2Rank = new string[15];
+                        string[] rankTexts = new string[15];
                         foreach (IScore score in data.Scores)
                         {
                             IUserProfile user = FindUser(users, score.userID);
-                            clone2Rank[mones] = score.rank + ".";
+                            rankTexts[mones] = score.rank + ".";
                             mones++;
-                            clone2Rank[mones] = score.formattedValue + "";
+                            rankTexts[mones] = score.formattedValue + "";
                             mones++;
-                            clone2Rank[mones] = user != null ? user.userName : "Anonymous";
+                            rankTexts[mones] = user != null ? user.userName : "Anonymous";
                             mones++;
                         }
                         closeBtn.SetActive(true);
                         region.gameObject.SetActive(true);
                         region.interactable = true;
-                        parser.dataParse(clone2Rank);
+                        parser.dataParse(rankTexts);
                     });
                 }
                 else
@@ -313,12 +303,12 @@ public class UINoDestroy : MonoBehaviour
     /// </summary>
     public void postTopRating()
     {
-        int score11 = DataControl.control.score1;
-        int score12 = DataControl.control.score2;
-        int score13 = DataControl.control.score3;
-        if (score13 > 0)
+        int score1 = DataControl.control.score1;
+        int score2 = DataControl.control.score2;
+        int score3 = DataControl.control.score3;
+        if (score3 > 0)
         {
-            int rating = Mathf.RoundToInt(score11 + score12 + score13) / 3;
+            int rating = Mathf.RoundToInt(score1 + score2 + score3) / 3;
 
             // hssended ties the rank board to one account. While it is empty, the current ID is
             // stored and saved before posting; after that, only the same account posts.
