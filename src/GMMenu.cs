@@ -824,10 +824,10 @@ public class GMMenu : MonoBehaviour {
 
     public void BuyItem() {
         if (hoveredCost > 0) {
-            int coins = DataControl.control.token;
-            if (coins >= hoveredCost) {
-                coins = coins - hoveredCost;
-                DataControl.control.token = coins;
+            int tokens = DataControl.control.token;
+            if (tokens >= hoveredCost) {
+                tokens = tokens - hoveredCost;
+                DataControl.control.token = tokens;
                 token.GetComponent<Animation>().Play("TextToRed");
                 buyThis.SetActive(false);
                 if (bought.Contains("pet")) {
@@ -855,7 +855,7 @@ public class GMMenu : MonoBehaviour {
                 }
                 GameObject.Find("Canvas/SpecialCustomize Panel/" + bought).transform.GetChild(1).GetComponent<Image>().color = new Color(1f, 1f, 1f);
                 GameObject.Find("Canvas/SpecialCustomize Panel/" + bought).transform.GetChild(2).GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
-                token.GetComponent<Text>().text = coins.ToString();
+                token.GetComponent<Text>().text = tokens.ToString();
                 AudioCenter.playSound(unlockId, acVolume);
             }
         } else if (buyThis.transform.GetChild(0).GetComponent<Text>().text == "Redeem") {

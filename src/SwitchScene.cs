@@ -241,25 +241,25 @@ public class SwitchScene : MonoBehaviour
                             }
                         }
                         int arrlenght = 10;
-                        string[] randomfunny = new string[arrlenght];
-                        randomfunny[0] = "Longroad";
-                        randomfunny[1] = "Clay Canyon";
-                        randomfunny[2] = "Icepeak";
-                        randomfunny[3] = "Nightway";
-                        randomfunny[4] = "Dark Realm";
-                        randomfunny[5] = "Dry Zone";
-                        randomfunny[6] = "Creeperlands";
-                        randomfunny[7] = "Doomfields";
-                        randomfunny[8] = "Ancient Path";
-                        randomfunny[9] = "Cursed Grounds";
+                        string[] travelList = new string[arrlenght];
+                        travelList[0] = "Longroad";
+                        travelList[1] = "Clay Canyon";
+                        travelList[2] = "Icepeak";
+                        travelList[3] = "Nightway";
+                        travelList[4] = "Dark Realm";
+                        travelList[5] = "Dry Zone";
+                        travelList[6] = "Creeperlands";
+                        travelList[7] = "Doomfields";
+                        travelList[8] = "Ancient Path";
+                        travelList[9] = "Cursed Grounds";
 
                         int pick = Random.Range(0, arrlenght);
                         // Smokku ettei saman rundin ruutuun mennä uudelleen
-                        while (randomfunny[pick].Equals(SceneManager.GetActiveScene().name))
+                        while (travelList[pick].Equals(SceneManager.GetActiveScene().name))
                         {
                             pick = Random.Range(0, arrlenght);
                         }
-                        StartCoroutine(LoadPlace(randomfunny[pick], ApplicationModel.baseDif, 1f, tokenTime));
+                        StartCoroutine(LoadPlace(travelList[pick], ApplicationModel.baseDif, 1f, tokenTime));
                         break;
                     }
                 case 1:
@@ -282,25 +282,25 @@ public class SwitchScene : MonoBehaviour
                             }
                         }
                         int arrlenght = 10;
-                        string[] randomfunny = new string[arrlenght];
-                        randomfunny[0] = "Longroad";
-                        randomfunny[1] = "Clay Canyon";
-                        randomfunny[2] = "Icepeak";
-                        randomfunny[3] = "Nightway";
-                        randomfunny[4] = "Dark Realm";
-                        randomfunny[5] = "Dry Zone";
-                        randomfunny[6] = "Creeperlands";
-                        randomfunny[7] = "Doomfields";
-                        randomfunny[8] = "Ancient Path";
-                        randomfunny[9] = "Cursed Grounds";
+                        string[] travelList = new string[arrlenght];
+                        travelList[0] = "Longroad";
+                        travelList[1] = "Clay Canyon";
+                        travelList[2] = "Icepeak";
+                        travelList[3] = "Nightway";
+                        travelList[4] = "Dark Realm";
+                        travelList[5] = "Dry Zone";
+                        travelList[6] = "Creeperlands";
+                        travelList[7] = "Doomfields";
+                        travelList[8] = "Ancient Path";
+                        travelList[9] = "Cursed Grounds";
 
                         int pick = Random.Range(0, arrlenght);
                         // Smokku ettei saman rundin ruutuun mennä uudelleen
-                        while (randomfunny[pick].Equals(SceneManager.GetActiveScene().name))
+                        while (travelList[pick].Equals(SceneManager.GetActiveScene().name))
                         {
                             pick = Random.Range(0, arrlenght);
                         }
-                        StartCoroutine(LoadPlace(randomfunny[pick], ApplicationModel.baseDif, 1f, tokenTime));
+                        StartCoroutine(LoadPlace(travelList[pick], ApplicationModel.baseDif, 1f, tokenTime));
                         break;
                     }
             }
