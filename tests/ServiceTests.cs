@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Sign-in, leaderboards, score posts and achievements (jobs 13-15) in the menu after the first scene.
+// Sign-in, leaderboards, score posts and achievements in the menu after the first scene.
 public class ServiceTests : GameTest
 {
     const string Me = "local-player", Run = GPGSIds.leaderboard_best_run, Rank = GPGSIds.leaderboard_best_rank;
